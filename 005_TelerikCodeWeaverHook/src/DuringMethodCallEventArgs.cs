@@ -1,0 +1,10 @@
+using System;
+using System.ComponentModel;
+
+namespace Telerik.CodeWeaver.Hook
+{
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public sealed class DuringMethodCallEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,68 @@
+namespace Telerik.CodeWeaver.Hook.Interceptors
+{
+    using System;
+    using System.Reflection;
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Auto-generated implementation of the File.Copy method.
+    /// DO NOT modify this code manually as it might damage the assembly.
+    /// </summary>
+    /// <returns>The untouched implementation of this method.</returns>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public static class File_Copy3
+    {
+        /// <summary>
+        /// Don't use this data member.
+        /// </summary>
+        public static ActionEx2<System.String,
+                       System.String,
+                       System.Boolean> wrapper;
+        /// <summary>
+        /// Don't use this data member.
+        /// </summary>
+        public static ActionEx2<System.String,
+                       System.String,
+                       System.Boolean> injectedAction;
+        /// <summary>
+        /// Don't use this data member.
+        /// </summary>
+        public static MethodInfo methodInfo;
+        static File_Copy3()
+        {
+            // The Boolean parameter chooses the overwrite overload of Copy; this MethodInfo is
+            // also the lookup key in Bindings.
+            methodInfo = typeof(System.IO.File).GetMethod("Copy",
+                                                          new Type[] { typeof(System.String), typeof(System.String), typeof(System.Boolean) });
+            // Both delegates start bound to the real method until injectedAction is reassigned.
+            injectedAction = wrapper = (ActionEx2<System.String,
+            System.String,
+            System.Boolean>)Delegate.CreateDelegate(typeof(ActionEx2<System.String,
+                                                                    System.String,
+                                                                    System.Boolean>), methodInfo);
+        }
+        /// <summary>
+        /// Runs the assembled delegate created and renews the linking between
+        /// the interceptor and the interceptee.
+        /// </summary>
+        /// <param name="sourceFileName">The method parameter.</param>
+        /// <param name="destFileName">The method parameter.</param>
+        /// <param name="overwrite">The method parameter.</param>
+        /// <returns>The untouched implementation of this method.</returns>
+        public static void Execute(System.String sourceFileName, System.String destFileName, System.Boolean overwrite)
+        {
+            // Exactly one of the two delegates runs on each call, depending on whether mocking is
+            // active.
+            if (Bindings.IsMocked(methodInfo))
+            {
+                // The overwrite flag reaches the replacement unchanged, so the replacement decides
+                // what it means.
+                injectedAction(sourceFileName, destFileName, overwrite);
+            } else
+            
+                wrapper(sourceFileName, destFileName, overwrite);
+            
+            }
+
+    }
+}
