@@ -1,6 +1,4 @@
 using System.Linq.Expressions;
-using Telerik.CodeWeaver.Hook.Core;
-using Telerik.CodeWeaver.Hook.Injections;
 
 namespace Telerik.CodeWeaver.Hook
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Telerik.CodeWeaver.Hook.Core;
 
 namespace Telerik.CodeWeaver.Hook
 {

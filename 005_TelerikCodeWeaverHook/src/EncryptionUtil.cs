@@ -57,7 +57,7 @@ namespace Telerik.CodeWeaver.Hook
 
                 try
                 {
-                    byte[] inputByteArray = Convert.FromBase64String(source);
+                    byte[] inputByteArray = System.Convert.FromBase64String(source);
                     if (inputByteArray.Length % 8 != 0)
                     {
                         byte[] extendedByteArray = new byte[8 * (inputByteArray.Length / 8) + 8];
@@ -124,7 +124,7 @@ namespace Telerik.CodeWeaver.Hook
                         }
                     }
 
-                    return Convert.ToBase64String(ret, 0, i + 1);
+                    return System.Convert.ToBase64String(ret, 0, i + 1);
                 }
                 catch (Exception)
                 {

@@ -34,7 +34,7 @@ namespace Telerik.CodeWeaver.Hook
 					injectedAction(value);
 				});
 
-			this.InjectDelegateInternal(injectedActionWrapper, this.methodDef);
+			this.InjectDelegateInternal<T, InjectPrologueAction<T, TValue>>(injectedActionWrapper, this.methodDef);
 		}
 	}
 }

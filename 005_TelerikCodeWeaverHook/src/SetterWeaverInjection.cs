@@ -30,7 +30,7 @@ namespace Telerik.CodeWeaver.Hook
 				skipOldMethodBody = injectedAction(value);
 			});
 
-			this.InjectDelegateInternal(injectedActionWrapper, this.methodDef);
+			this.InjectDelegateInternal<T, InjectPrologueAction<T, TValue>>(injectedActionWrapper, this.methodDef);
 		}
 	}
 }

@@ -366,4 +366,50 @@ namespace Telerik.CodeWeaver.Hook.Mscoree
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void SuspensionEnding(uint Generation);
     }
+
+    /// <summary>
+    /// The coclass interface of the runtime host: its default interface is ICorRuntimeHost, and
+    /// CorRuntimeHostClass creates it.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("CB2F6722-AB3A-11D2-9C40-00C04FA30A3E")]
+    [ComImport()]
+    [CoClass(typeof(CorRuntimeHostClass))]
+    internal interface CorRuntimeHost : ICorRuntimeHost
+    {
+    }
+
+    /// <summary>
+    /// Member order is the vtable layout, as for ICorRuntimeHost.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("5C2B07A5-1E98-11D3-872F-00C04F79ED0D")]
+    [ComImport()]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface ICorConfiguration
+    {
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void SetGCThreadControl([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] IGCThreadControl pGCThreadControl);
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void SetGCHostControl([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] IGCHostControl pGCHostControl);
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void SetDebuggerThreadControl([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)] IDebuggerThreadControl pDebuggerThreadControl);
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void AddDebuggerSpecialThread([System.Runtime.InteropServices.InAttribute()] uint dwSpecialThreadId);
+    }
+
+    /// <summary>
+    /// Callback interface that the caller implements and registers through
+    /// SetDebuggerThreadControl.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("23D86786-0BB5-4774-8FB5-E3522ADD6246")]
+    [ComImport()]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    internal interface IDebuggerThreadControl
+    {
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void ThreadIsBlockingForDebugger();
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void ReleaseAllRuntimeThreads();
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void StartBlockingForDebugger(uint dwUnused);
+    }
 }
