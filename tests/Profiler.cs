@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using NUnit.Framework;
+using ProfilerStandIn;
+
+namespace Telerik.CodeWeaver.Hook.Tests
+{
+	/// <summary>
+	/// Attaches the profiler stand-in once for the whole run, and does for the tests what the
+	/// rewritten code would do: read a method's mapping line and call the delegate bound to it.
+	/// </summary>
+	[SetUpFixture]
+	public class Profiler
+	{
+		internal static ProfilerPlaceholder Placeholder;
+
+		[OneTimeSetUp]
+		public void Attach()
+		{
+			Placeholder = ProfilerPlaceholder.Attach();
+		}
+
+		internal static string[] MappingLines(MethodBase method)
+		{
+			var prefix = string.Format("{0}:{1}:{2}:", method.Module.ModuleVersionId.ToString("B").ToUpper(),
+				method.MetadataToken, AppDomain.CurrentDomain.Id);
+			return (Placeholder.Mappings ?? "").Split('|').Where(line => line.StartsWith(prefix)).ToArray();
+		}
+
+		/// <summary>
+		/// Calls the delegate bound to the method's one mapping line; by-ref arguments, such as the
+		/// prologue's skip flag, come back in args.
+		/// </summary>
+		internal static object CallInjected(MethodBase method, object[] args, params Type[] types)
+		{
+			var key = string.Join(":", MappingLines(method).Single().Split(':').Take(4));
+			return Bindings.TryGetDelegate(key, types).DynamicInvoke(args);
+		}
+	}
+}
