@@ -29,13 +29,15 @@ namespace Telerik.CodeWeaver.Hook.Tests
 		}
 
 		/// <summary>
-		/// Calls the delegate bound to the method's one mapping line; by-ref arguments, such as the
-		/// prologue's skip flag, come back in args.
+		/// Calls the delegate bound to the method's one mapping line through its Invoke, as the
+		/// rewritten method does; by-ref arguments, such as the prologue's skip flag, come back in
+		/// args.
 		/// </summary>
 		internal static object CallInjected(MethodBase method, object[] args, params Type[] types)
 		{
 			var key = string.Join(":", MappingLines(method).Single().Split(':').Take(4));
-			return Bindings.TryGetDelegate(key, types).DynamicInvoke(args);
+			var injected = Bindings.TryGetDelegate(key, types);
+			return injected.GetType().GetMethod("Invoke").Invoke(injected, args);
 		}
 	}
 }

@@ -81,9 +81,16 @@ namespace Telerik.CodeWeaver.Hook
 							delegateR0.Method.GetGenericMethodDefinition().MakeGenericMethod(concreteArgs.ToArray()) :
 							delegateR0.Method;
 
+						// Mono gives back the TypeBuilder of the generated delegate type here; its
+						// CreateType returns the runtime type.
+						Type delegateR0Def = delegateR0.GetType().GetGenericTypeDefinition();
+						if (delegateR0Def is System.Reflection.Emit.TypeBuilder builder)
+						{
+							delegateR0Def = builder.CreateType();
+						}
 						// The delegate type is rebuilt over the full types array, so its generic
 						// arity must equal types.Length.
-						Type delegateR0Meta = delegateR0.GetType().GetGenericTypeDefinition().MakeGenericType(types);
+						Type delegateR0Meta = delegateR0Def.MakeGenericType(types);
 						// Binds the closed method's native entry point to the original target,
 						// yielding a delegate for this concrete signature.
 						value = Activator.CreateInstance(delegateR0Meta, delegateR0.Target, methodInfo.MethodHandle.GetFunctionPointer());

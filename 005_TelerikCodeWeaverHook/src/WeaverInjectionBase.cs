@@ -422,7 +422,7 @@ namespace Telerik.CodeWeaver.Hook {
           return false;
       }
 
-      var key = string.Format("{0}:{1}", bindingKey, injType);
+      var key = string.Format("{0}:{1}", bindingKey, (int)injType);
 
       return Bindings.bindings.Keys.Contains(key);
     }
