@@ -1,7 +1,10 @@
 namespace JustMockNUnit.Test
 {
     using NUnit.Framework;
+    using System.IO;
+    using System.Web;
     using System.Web.Mvc;
+    using System.Web.Routing;
    
 
     [TestFixture]
@@ -10,8 +13,11 @@ namespace JustMockNUnit.Test
         [Test]
         public  void TestMethod1()
         {
-            // The double is built without a request context, and no call on it is arranged here.
-            var urlHelper = Telerik.JustMock.Mock.Create<UrlHelper>();
+            // The helper is built on a request for the site's root, with the default route arranged.
+            var routes = new RouteCollection();
+            routes.MapRoute("Default", "{controller}/{action}");
+            var httpContext = new HttpContextWrapper(new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null)));
+            var urlHelper = new UrlHelper(new RequestContext(httpContext, new RouteData()), routes);
 
             string url = urlHelper.Action("index", "home");
             Assert.AreEqual("/home/index",url);
