@@ -196,16 +196,23 @@ namespace Telerik.CodeWeaver.Hook.Tests
 		[Test]
 		public void InjectionIntoAGenericMethodIsFoundByItsTypeArguments()
 		{
-			object seen = null;
+			object seen = null, other = null;
 			new ActionWeaverInjection<Shelf, int>((int item) => Shelf.Put(item), InjectionType.Prologue)
 				.Inject(item => { seen = item; return true; });
+			new ActionWeaverInjection<Shelf, long>((long item) => Shelf.Put(item), InjectionType.Prologue)
+				.Inject(item => { other = item; return false; });
 
 			var method = typeof(Shelf).GetMethod("Put");
 			Assert.AreEqual("@^0", Profiler.MappingLines(method).Single().Split(':')[6]);
 			var args = new object[] { 5, null, false };
 			Profiler.CallInjected(method, args, typeof(int));
 			Assert.AreEqual(5, seen);
+			Assert.IsNull(other);
 			Assert.IsTrue((bool)args[2]);
+			Profiler.CallInjected(method, new object[] { 7L, null, true }, typeof(long));
+			Assert.AreEqual(7L, other);
+			var key = string.Join(":", Profiler.MappingLines(method).Single().Split(':').Take(4));
+			Assert.IsNull(Bindings.TryGetDelegate(key, new[] { typeof(short) }));
 		}
 
 		public class Faulty

@@ -47,55 +47,64 @@ namespace Telerik.CodeWeaver.Hook
 				}
 				else
 				{
-					Dictionary<SignatureKey, object> signatureCache = null;
-					bindingsCache.TryGetValue(bindingKey, out signatureCache);
-
-					if (signatureCache == null)
+					// Lookups on several threads share the cache, so it is read and filled under its lock.
+					lock (bindingsCache)
 					{
-						bindingsCache[bindingKey] = signatureCache =
-							new Dictionary<SignatureKey, object>(new SignatureKeyCompararer());
-					}
+						Dictionary<SignatureKey, object> signatureCache = null;
+						bindingsCache.TryGetValue(bindingKey, out signatureCache);
 
-					SignatureKey signatureKey = new SignatureKey(types);
-
-					// On a cache miss the open delegate is looked up under the all-void key of the
-					// same arity, e.g. (void,void) for two type arguments.
-					if (!signatureCache.TryGetValue(signatureKey, out value))
-					{
-						delegateR1.TryGetValue(
-							new SignatureKey(Enumerable.Repeat(typeof(void), types.Length).ToArray()), out value);
-						var delegateR0 = value as MulticastDelegate;
-						
-						var concreteArgs = new List<Type>();
-						if (delegateR0.Method.IsGenericMethod)
+						if (signatureCache == null)
 						{
-							var index = 0;
-							// Generic method arguments are filled from types in order, so types
-							// must hold at least as many entries as the method has generic
-							// parameters.
-							delegateR0.Method.GetGenericArguments().ToList()
-								.ForEach(x => concreteArgs.Add(types[index ++]));
+							bindingsCache[bindingKey] = signatureCache =
+								new Dictionary<SignatureKey, object>(new SignatureKeyCompararer());
 						}
-						
-						var methodInfo = delegateR0.Method.IsGenericMethod ?
-							delegateR0.Method.GetGenericMethodDefinition().MakeGenericMethod(concreteArgs.ToArray()) :
-							delegateR0.Method;
 
-						// Mono gives back the TypeBuilder of the generated delegate type here; its
-						// CreateType returns the runtime type.
-						Type delegateR0Def = delegateR0.GetType().GetGenericTypeDefinition();
-						if (delegateR0Def is System.Reflection.Emit.TypeBuilder builder)
+						SignatureKey signatureKey = new SignatureKey(types);
+
+						// A delegate bound for these very type arguments is taken as it is. Else, on a
+						// cache miss, the open delegate is looked up under the all-void key of the same
+						// arity, e.g. (void,void) for two type arguments; with none, there is no delegate.
+						if (!delegateR1.TryGetValue(signatureKey, out value) && !signatureCache.TryGetValue(signatureKey, out value))
 						{
-							delegateR0Def = builder.CreateType();
-						}
-						// The delegate type is rebuilt over the full types array, so its generic
-						// arity must equal types.Length.
-						Type delegateR0Meta = delegateR0Def.MakeGenericType(types);
-						// Binds the closed method's native entry point to the original target,
-						// yielding a delegate for this concrete signature.
-						value = Activator.CreateInstance(delegateR0Meta, delegateR0.Target, methodInfo.MethodHandle.GetFunctionPointer());
+							delegateR1.TryGetValue(
+								new SignatureKey(Enumerable.Repeat(typeof(void), types.Length).ToArray()), out value);
+							var delegateR0 = value as MulticastDelegate;
+							if (delegateR0 == null)
+							{
+								return null;
+							}
+						
+							var concreteArgs = new List<Type>();
+							if (delegateR0.Method.IsGenericMethod)
+							{
+								var index = 0;
+								// Generic method arguments are filled from types in order, so types
+								// must hold at least as many entries as the method has generic
+								// parameters.
+								delegateR0.Method.GetGenericArguments().ToList()
+									.ForEach(x => concreteArgs.Add(types[index ++]));
+							}
+						
+							var methodInfo = delegateR0.Method.IsGenericMethod ?
+								delegateR0.Method.GetGenericMethodDefinition().MakeGenericMethod(concreteArgs.ToArray()) :
+								delegateR0.Method;
 
-						signatureCache[signatureKey] = value;
+							// Mono gives back the TypeBuilder of the generated delegate type here; its
+							// CreateType returns the runtime type.
+							Type delegateR0Def = delegateR0.GetType().GetGenericTypeDefinition();
+							if (delegateR0Def is System.Reflection.Emit.TypeBuilder builder)
+							{
+								delegateR0Def = builder.CreateType();
+							}
+							// The delegate type is rebuilt over the full types array, so its generic
+							// arity must equal types.Length.
+							Type delegateR0Meta = delegateR0Def.MakeGenericType(types);
+							// Binds the closed method's native entry point to the original target,
+							// yielding a delegate for this concrete signature.
+							value = Activator.CreateInstance(delegateR0Meta, delegateR0.Target, methodInfo.MethodHandle.GetFunctionPointer());
+
+							signatureCache[signatureKey] = value;
+						}
 					}
 				}
 			}

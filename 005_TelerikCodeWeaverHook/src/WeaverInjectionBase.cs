@@ -33,8 +33,8 @@ namespace Telerik.CodeWeaver.Hook {
       var domain = AppDomain.CurrentDomain;
       InitAppDomain(domain);
       this.injectionType = injectionType;
-      // The resolver is attached on every construction. Each instance adds another handler to the
-      // same domain event.
+      // The resolver is static and is removed before it is attached, so the domain holds it once.
+      domain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
       domain.AssemblyResolve += CurrentDomain_AssemblyResolve;
     }
 
@@ -53,11 +53,12 @@ namespace Telerik.CodeWeaver.Hook {
         }
         // remove all mappings from unloaded appdomains
         var appDomainIds = new List<int>();
-        GetAppDomainIds(appDomainIds);
+        // Without the list of live domains nothing is known to be stale, so nothing is removed.
+        var enumerated = GetAppDomainIds(appDomainIds);
 
         var placeholder = GetPlaceholder();
         var mappings = placeholder.Mappings;
-        if (!string.IsNullOrEmpty(mappings)) {
+        if (enumerated && !string.IsNullOrEmpty(mappings)) {
           var sb = new StringBuilder();
           var tokens = mappings.Split('|');
           // Each mapping token has the domain id as its third colon-separated field. Only tokens
@@ -139,7 +140,7 @@ namespace Telerik.CodeWeaver.Hook {
       (mappingType.GetMethod("Map")).Invoke(null, null);
     }
 
-    Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args) {
+    static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args) {
       Assembly asm = null;
       // Only names with the two dynamic prefixes are handled here. For any other name this returns
       // null and lets other resolvers try.
@@ -256,9 +257,9 @@ namespace Telerik.CodeWeaver.Hook {
       if (targetMethod.IsGenericMethod) {
         typeArgs.AddRange(targetMethod.GetGenericArguments());
       }
-      // The signature key is one void per type argument. In effect it records only the generic
-      // arity, so a later injection with the same arity overwrites the earlier one.
-      var sig = new SignatureKey(Enumerable.Repeat(typeof(void), typeArgs.Count).ToArray());
+      // The signature key is the type arguments, so each instantiation keeps its own binding. An
+      // open generic parameter counts as void, so an open method is stored under the all-void key.
+      var sig = new SignatureKey(typeArgs.Select(t => t.IsGenericParameter ? typeof(void) : t).ToArray());
 
       Dictionary<SignatureKey, object> bindingsValue = null;
       Bindings.bindings.TryGetValue(bindingKey.ToString(), out bindingsValue);
@@ -313,7 +314,7 @@ namespace Telerik.CodeWeaver.Hook {
         return null;
       } else if (typeof(T).FullName == "System.Web.HttpContext") {
         return null;
-      } else if (typeof(T) == typeof(File)) {
+      } else if (targetType == typeof(File)) {
         return null;
       }
 
@@ -866,7 +867,7 @@ namespace Telerik.CodeWeaver.Hook {
       // injectedAction(arg0, arg1, .. argN)
       ilgen.Emit(OpCodes.Ldsfld, injectedActionFieldBuilder);
       for (int i = 0; i < narg; ++i) {
-        ilgen.Emit(OpCodes.Ldarg, i);
+        ilgen.Emit(OpCodes.Ldarg, (short)i);
       }
 
       MethodInfo injectedActionInvokeMethodInfo = injectedActionType.GetMethod("Invoke");
@@ -879,7 +880,7 @@ namespace Telerik.CodeWeaver.Hook {
       // wrapper(arg0, arg1, .. argN) aka call original
       ilgen.Emit(OpCodes.Ldsfld, wrapperFieldBuilder);
       for (int i = 0; i < narg; ++i) {
-        ilgen.Emit(OpCodes.Ldarg, i);
+        ilgen.Emit(OpCodes.Ldarg, (short)i);
       }
 
       // Both branches call through the same Invoke, so wrapper and injectedAction must be of the

@@ -57,9 +57,9 @@ namespace Telerik.CodeWeaver.Hook.Interceptors
 
 		static HttpContext_Current()
 		{
-			// Takes the first loaded assembly whose full name contains "System.Web"; if none is
-			// loaded yet, context stays null.
-			Assembly mscorlib = AppDomain.CurrentDomain.GetAssemblies().Where(x => x.FullName.IndexOf("System.Web") >= 0).FirstOrDefault();
+			// Takes the loaded assembly named System.Web; if none is loaded yet, it is loaded here.
+			Assembly mscorlib = AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetName().Name == "System.Web").FirstOrDefault()
+				?? Assembly.Load("System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
 
 			if (mscorlib != null)
 			{

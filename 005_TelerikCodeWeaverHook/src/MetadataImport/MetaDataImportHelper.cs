@@ -92,6 +92,10 @@ namespace Telerik.CodeWeaver.Hook.MetadataImport
 
 							uint methodDef;
 							iMetaDI.FindMember(typeRef, mbrName, memberRefSignature, (uint)memberRefSignature.Length, out methodDef);
+							// The scopes and the dispenser are released here rather than left to finalization.
+							Marshal.ReleaseComObject(scope);
+							Marshal.ReleaseComObject(objectMD);
+							Marshal.ReleaseComObject(disp);
 							// The methodDef token is valid in the resolved scope, not necessarily
 							// in assemblyScope.
 							return (int)methodDef;
