@@ -211,8 +211,7 @@ namespace Telerik.CodeWeaver.Hook.Tests
 			Assert.IsTrue((bool)args[2]);
 			Profiler.CallInjected(method, new object[] { 7L, null, true }, typeof(long));
 			Assert.AreEqual(7L, other);
-			var key = string.Join(":", Profiler.MappingLines(method).Single().Split(':').Take(4));
-			Assert.IsNull(Bindings.TryGetDelegate(key, new[] { typeof(short) }));
+			Assert.IsNull(Bindings.TryGetDelegate(Profiler.BindingKey(method), new[] { typeof(short) }));
 		}
 
 		public class Faulty

@@ -29,14 +29,21 @@ namespace Telerik.CodeWeaver.Hook.Tests
 		}
 
 		/// <summary>
+		/// The Bindings key of the method's one mapping line: its first four fields.
+		/// </summary>
+		internal static string BindingKey(MethodBase method)
+		{
+			return string.Join(":", MappingLines(method).Single().Split(':').Take(4));
+		}
+
+		/// <summary>
 		/// Calls the delegate bound to the method's one mapping line through its Invoke, as the
 		/// rewritten method does; by-ref arguments, such as the prologue's skip flag, come back in
 		/// args.
 		/// </summary>
 		internal static object CallInjected(MethodBase method, object[] args, params Type[] types)
 		{
-			var key = string.Join(":", MappingLines(method).Single().Split(':').Take(4));
-			var injected = Bindings.TryGetDelegate(key, types);
+			var injected = Bindings.TryGetDelegate(BindingKey(method), types);
 			return injected.GetType().GetMethod("Invoke").Invoke(injected, args);
 		}
 	}
