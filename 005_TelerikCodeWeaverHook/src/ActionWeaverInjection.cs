@@ -36,7 +36,7 @@ namespace Telerik.CodeWeaver.Hook
 					// Argument order here is the hooked method's arguments first and T last, so
 					// the delegate shape must match what InjectDelegateInternal expects for an
 					// epilogue.
-					InjectEpilogueAction<T, T1> action = (t1, t) => injectedAction((T1)t1);
+					InjectEpilogueAction<T, T1> action = (t1, t) => injectedAction(t1);
 					InjectDelegateInternal<T, InjectEpilogueAction<T, T1>>(action);
 					break;
 
@@ -45,7 +45,7 @@ namespace Telerik.CodeWeaver.Hook
 					// The out flag must be assigned on every path; it is set straight from the
 					// callback so a prologue can never leave the original body's fate undecided.
 					InjectPrologueAction<T, T1> prologueAction = (T1 t1, T t, out bool skipOldMethodBody) => 
-						skipOldMethodBody = injectedAction((T1)t1);
+						skipOldMethodBody = injectedAction(t1);
 					InjectDelegateInternal<T, InjectPrologueAction<T, T1>>(prologueAction);
 					break;
 
@@ -89,9 +89,8 @@ namespace Telerik.CodeWeaver.Hook
 			{
 				case InjectionType.Epilogue:
 
-					// The casts are to each parameter's own type, so they add no conversion; T
-					// stays last in the parameter list.
-					InjectEpilogueAction<T, T1, T2> action = (t1, t2, t) => injectedAction((T1)t1, (T2)t2);
+					// T stays last in the parameter list.
+					InjectEpilogueAction<T, T1, T2> action = (t1, t2, t) => injectedAction(t1, t2);
 					InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2>>(action);
 					break;
 
@@ -100,7 +99,7 @@ namespace Telerik.CodeWeaver.Hook
 					// Returning true from the callback skips the original body; false lets it run
 					// after the prologue.
 					InjectPrologueAction<T, T1, T2> prologueAction = (T1 t1, T2 t2, T t, out bool skipOldMethodBody) =>
-						skipOldMethodBody = injectedAction((T1)t1, (T2)t2);
+						skipOldMethodBody = injectedAction(t1, t2);
 					InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2>>(prologueAction);
 					break;
 
@@ -135,14 +134,14 @@ namespace Telerik.CodeWeaver.Hook
 			{
 				case InjectionType.Epilogue:
 
-					InjectEpilogueAction<T, T1, T2, T3> action = (t1, t2, t3, t) => injectedAction((T1)t1, (T2)t2, (T3)t3);
+					InjectEpilogueAction<T, T1, T2, T3> action = (t1, t2, t3, t) => injectedAction(t1, t2, t3);
 					InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3>>(action);
 					break;
 
 				case InjectionType.Prologue:
 
 					InjectPrologueAction<T, T1, T2, T3> prologueAction = (T1 t1, T2 t2, T3 t3, T t, out bool skipOldMethodBody) =>
-						skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3);
+						skipOldMethodBody = injectedAction(t1, t2, t3);
 					InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3>>(prologueAction);
 					break;
 
@@ -177,14 +176,14 @@ namespace Telerik.CodeWeaver.Hook
 			{
 				case InjectionType.Epilogue:
 
-					InjectEpilogueAction<T, T1, T2, T3, T4> action = (t1, t2, t3, t4, t) => injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4);
+					InjectEpilogueAction<T, T1, T2, T3, T4> action = (t1, t2, t3, t4, t) => injectedAction(t1, t2, t3, t4);
 					InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3, T4>>(action);
 					break;
 
 				case InjectionType.Prologue:
 
 					InjectPrologueAction<T, T1, T2, T3, T4> prologueAction = (T1 t1, T2 t2, T3 t3, T4 t4, T t, out bool skipOldMethodBody) =>
-						skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4);
+						skipOldMethodBody = injectedAction(t1, t2, t3, t4);
 					InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3, T4>>(prologueAction);
 					break;
 
@@ -219,14 +218,14 @@ namespace Telerik.CodeWeaver.Hook
 			{
 				case InjectionType.Epilogue:
 					
-					InjectEpilogueAction<T, T1, T2, T3, T4, T5> action = (t1, t2, t3, t4, t5, t) => injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5);
+					InjectEpilogueAction<T, T1, T2, T3, T4, T5> action = (t1, t2, t3, t4, t5, t) => injectedAction(t1, t2, t3, t4, t5);
 					InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3, T4, T5>>(action);
 					break;
 
 				case InjectionType.Prologue:
 
 					InjectPrologueAction<T, T1, T2, T3, T4, T5> prologueAction = (T1 t1, T2 t2, T3 t3, T4 t4, T5 t5, T t, out bool skipOldMethodBody) =>
-						skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5);
+						skipOldMethodBody = injectedAction(t1, t2, t3, t4, t5);
 					InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3, T4, T5>>(prologueAction);
 					break;
 
@@ -262,14 +261,14 @@ namespace Telerik.CodeWeaver.Hook
 			{
 				case InjectionType.Epilogue:
 
-					InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6> action = (t1, t2, t3, t4, t5, t6, t) => injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6);
+					InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6> action = (t1, t2, t3, t4, t5, t6, t) => injectedAction(t1, t2, t3, t4, t5, t6);
 					InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6>>(action);
 					break;
 
 				case InjectionType.Prologue:
 
 					InjectPrologueAction<T, T1, T2, T3, T4, T5, T6> prologueAction = (T1 t1, T2 t2, T3 t3, T4 t4, T5 t5, T6 t6, T t, out bool skipOldMethodBody) =>
-						skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6) t6);
+						skipOldMethodBody = injectedAction(t1, t2, t3, t4, t5, t6);
 					InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3, T4, T5, T6>>(prologueAction);
 					break;
 
@@ -306,14 +305,14 @@ namespace Telerik.CodeWeaver.Hook
             {
                 case InjectionType.Epilogue:
 
-                    InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7> action = (t1, t2, t3, t4, t5, t6, t7, t) => injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6, (T7)t7);
+                    InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7> action = (t1, t2, t3, t4, t5, t6, t7, t) => injectedAction(t1, t2, t3, t4, t5, t6, t7);
                     InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7>>(action);
                     break;
 
                 case InjectionType.Prologue:
 
                     InjectPrologueAction<T, T1, T2, T3, T4, T5, T6, T7> prologueAction = (T1 t1, T2 t2, T3 t3, T4 t4, T5 t5, T6 t6, T7 t7, T t, out bool skipOldMethodBody) =>
-                        skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6, (T7)t7);
+                        skipOldMethodBody = injectedAction(t1, t2, t3, t4, t5, t6, t7);
                     InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3, T4, T5, T6, T7>>(prologueAction);
                     break;
 
@@ -350,14 +349,14 @@ namespace Telerik.CodeWeaver.Hook
             {
                 case InjectionType.Epilogue:
 
-                    InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7, T8> action = (t1, t2, t3, t4, t5, t6, t7, t8, t) => injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6, (T7)t7, (T8)t8);
+                    InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7, T8> action = (t1, t2, t3, t4, t5, t6, t7, t8, t) => injectedAction(t1, t2, t3, t4, t5, t6, t7, t8);
                     InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7, T8>>(action);
                     break;
 
                 case InjectionType.Prologue:
 
                     InjectPrologueAction<T, T1, T2, T3, T4, T5, T6, T7, T8> prologueAction = (T1 t1, T2 t2, T3 t3, T4 t4, T5 t5, T6 t6, T7 t7, T8 t8, T t, out bool skipOldMethodBody) =>
-                        skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6, (T7)t7, (T8)t8);
+                        skipOldMethodBody = injectedAction(t1, t2, t3, t4, t5, t6, t7, t8);
                     InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3, T4, T5, T6, T7, T8>>(prologueAction);
                     break;
 
@@ -394,14 +393,14 @@ namespace Telerik.CodeWeaver.Hook
             {
                 case InjectionType.Epilogue:
 
-                    InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7, T8, T9> action = (t1, t2, t3, t4, t5, t6, t7, t8, t9, t) => injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6, (T7)t7, (T8)t8, (T9)t9);
+                    InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7, T8, T9> action = (t1, t2, t3, t4, t5, t6, t7, t8, t9, t) => injectedAction(t1, t2, t3, t4, t5, t6, t7, t8, t9);
                     InjectDelegateInternal<T, InjectEpilogueAction<T, T1, T2, T3, T4, T5, T6, T7, T8, T9>>(action);
                     break;
 
                 case InjectionType.Prologue:
 
                     InjectPrologueAction<T, T1, T2, T3, T4, T5, T6, T7, T8, T9> prologueAction = (T1 t1, T2 t2, T3 t3, T4 t4, T5 t5, T6 t6, T7 t7, T8 t8, T9 t9, T t, out bool skipOldMethodBody) =>
-                        skipOldMethodBody = injectedAction((T1)t1, (T2)t2, (T3)t3, (T4)t4, (T5)t5, (T6)t6, (T7)t7, (T8)t8, (T9)t9);
+                        skipOldMethodBody = injectedAction(t1, t2, t3, t4, t5, t6, t7, t8, t9);
                     InjectDelegateInternal<T, InjectPrologueAction<T, T1, T2, T3, T4, T5, T6, T7, T8, T9>>(prologueAction);
                     break;
 
