@@ -35,15 +35,15 @@ namespace Telerik.CodeWeaver.Hook
 		{
 			object value = null;
 
-			Dictionary<SignatureKey, object> delegateR1 = null;
-			bindings.TryGetValue(bindingKey, out delegateR1);
+			Dictionary<SignatureKey, object> signatureDelegates = null;
+			bindings.TryGetValue(bindingKey, out signatureDelegates);
 
-			if (delegateR1 != null)
+			if (signatureDelegates != null)
 			{
 				// Non-generic lookups use the empty-signature key and never touch the cache.
 				if (types.Length == 0)
 				{
-					delegateR1.TryGetValue(nonGenericSignatureKey, out value);
+					signatureDelegates.TryGetValue(nonGenericSignatureKey, out value);
 				}
 				else
 				{
@@ -64,44 +64,44 @@ namespace Telerik.CodeWeaver.Hook
 						// A delegate bound for these very type arguments is taken as it is. Else, on a
 						// cache miss, the open delegate is looked up under the all-void key of the same
 						// arity, e.g. (void,void) for two type arguments; with none, there is no delegate.
-						if (!delegateR1.TryGetValue(signatureKey, out value) && !signatureCache.TryGetValue(signatureKey, out value))
+						if (!signatureDelegates.TryGetValue(signatureKey, out value) && !signatureCache.TryGetValue(signatureKey, out value))
 						{
-							delegateR1.TryGetValue(
+							signatureDelegates.TryGetValue(
 								new SignatureKey(Enumerable.Repeat(typeof(void), types.Length).ToArray()), out value);
-							var delegateR0 = value as MulticastDelegate;
-							if (delegateR0 == null)
+							var openDelegate = value as MulticastDelegate;
+							if (openDelegate == null)
 							{
 								return null;
 							}
 						
 							var concreteArgs = new List<Type>();
-							if (delegateR0.Method.IsGenericMethod)
+							if (openDelegate.Method.IsGenericMethod)
 							{
 								var index = 0;
 								// Generic method arguments are filled from types in order, so types
 								// must hold at least as many entries as the method has generic
 								// parameters.
-								delegateR0.Method.GetGenericArguments().ToList()
+								openDelegate.Method.GetGenericArguments().ToList()
 									.ForEach(x => concreteArgs.Add(types[index ++]));
 							}
 						
-							var methodInfo = delegateR0.Method.IsGenericMethod ?
-								delegateR0.Method.GetGenericMethodDefinition().MakeGenericMethod(concreteArgs.ToArray()) :
-								delegateR0.Method;
+							var methodInfo = openDelegate.Method.IsGenericMethod ?
+								openDelegate.Method.GetGenericMethodDefinition().MakeGenericMethod(concreteArgs.ToArray()) :
+								openDelegate.Method;
 
 							// Mono gives back the TypeBuilder of the generated delegate type here; its
 							// CreateType returns the runtime type.
-							Type delegateR0Def = delegateR0.GetType().GetGenericTypeDefinition();
-							if (delegateR0Def is System.Reflection.Emit.TypeBuilder builder)
+							Type openDelegateType = openDelegate.GetType().GetGenericTypeDefinition();
+							if (openDelegateType is System.Reflection.Emit.TypeBuilder builder)
 							{
-								delegateR0Def = builder.CreateType();
+								openDelegateType = builder.CreateType();
 							}
 							// The delegate type is rebuilt over the full types array, so its generic
 							// arity must equal types.Length.
-							Type delegateR0Meta = delegateR0Def.MakeGenericType(types);
+							Type closedDelegateType = openDelegateType.MakeGenericType(types);
 							// Binds the closed method's native entry point to the original target,
 							// yielding a delegate for this concrete signature.
-							value = Activator.CreateInstance(delegateR0Meta, delegateR0.Target, methodInfo.MethodHandle.GetFunctionPointer());
+							value = Activator.CreateInstance(closedDelegateType, openDelegate.Target, methodInfo.MethodHandle.GetFunctionPointer());
 
 							signatureCache[signatureKey] = value;
 						}
