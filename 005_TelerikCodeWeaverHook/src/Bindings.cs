@@ -56,7 +56,7 @@ namespace Telerik.CodeWeaver.Hook
 						if (signatureCache == null)
 						{
 							bindingsCache[bindingKey] = signatureCache =
-								new Dictionary<SignatureKey, object>(new SignatureKeyCompararer());
+								new Dictionary<SignatureKey, object>(new SignatureKeyComparer());
 						}
 
 						SignatureKey signatureKey = new SignatureKey(types);

@@ -264,7 +264,7 @@ namespace Telerik.CodeWeaver.Hook {
       Dictionary<SignatureKey, object> bindingsValue = null;
       Bindings.bindings.TryGetValue(bindingKey.ToString(), out bindingsValue);
       if (bindingsValue == null) {
-        bindingsValue = new Dictionary<SignatureKey, object>(new SignatureKeyCompararer());
+        bindingsValue = new Dictionary<SignatureKey, object>(new SignatureKeyComparer());
         Bindings.bindings.Add(bindingKey.ToString(), bindingsValue);
       }
 

@@ -69,7 +69,7 @@ namespace Telerik.CodeWeaver.Hook
 		}
 	}
 
-	internal class SignatureKeyCompararer : IEqualityComparer<SignatureKey>
+	internal class SignatureKeyComparer : IEqualityComparer<SignatureKey>
 	{
 		public bool Equals(SignatureKey x, SignatureKey y)
 		{
