@@ -58,12 +58,12 @@ namespace Telerik.CodeWeaver.Hook.Interceptors
 		static HttpContext_Current()
 		{
 			// Takes the loaded assembly named System.Web; if none is loaded yet, it is loaded here.
-			Assembly mscorlib = AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetName().Name == "System.Web").FirstOrDefault()
+			Assembly systemWeb = AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetName().Name == "System.Web").FirstOrDefault()
 				?? Assembly.Load("System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
 
-			if (mscorlib != null)
+			if (systemWeb != null)
 			{
-				context = mscorlib.GetType("System.Web.HttpContext");
+				context = systemWeb.GetType("System.Web.HttpContext");
 			}
 		}
 
