@@ -40,7 +40,7 @@ namespace Telerik.CodeWeaver.Hook
         {
             // The caller's parameterless function is adapted to the prologue shape. The instance
             // and the out flag are supplied by the hook, and the instance is ignored.
-            InjectPrologueFunc<T, TRet> ia = (T t, out bool skipOldMethodBody) =>
+            InjectPrologueFunc<T, TRet> injectedActionWrapper = (T t, out bool skipOldMethodBody) =>
             {
                 // The field is read when the getter runs, not when Inject is called. Only
                 // ExecuteAndStop skips the original body; every other value lets it run after the
@@ -53,7 +53,7 @@ namespace Telerik.CodeWeaver.Hook
 
             // The wrapping lambda captures this instance, so the binder stays reachable for as
             // long as the injection is registered.
-            this.InjectDelegateInternal<T, InjectPrologueFunc<T, TRet>>(ia);
+            this.InjectDelegateInternal<T, InjectPrologueFunc<T, TRet>>(injectedActionWrapper);
         }
     }
     #endregion
