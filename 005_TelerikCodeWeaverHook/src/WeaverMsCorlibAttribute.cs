@@ -3,7 +3,7 @@ using System;
 namespace Telerik.CodeWeaver.Hook
 {
 	/// <summary>
-	/// WeaveMscorlibAttribute will indicate Code Weaver to weave the mscorlib assembly for the current assembly.
+	/// WeaverMsCorlibAttribute will indicate Code Weaver to weave the mscorlib assembly for the current assembly.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
 	public class WeaverMsCorlibAttribute : Attribute
