@@ -137,7 +137,7 @@ namespace Telerik.CodeWeaver.Hook {
       ilGenerator.Emit(OpCodes.Ret);
       methodBuilder.SetImplementationFlags(System.Reflection.MethodImplAttributes.IL);
       var mappingType = typeBuilder.CreateType();
-      (mappingType.GetMethod("Map")).Invoke(null, null);
+      mappingType.GetMethod("Map").Invoke(null, null);
     }
 
     static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args) {
@@ -325,8 +325,7 @@ namespace Telerik.CodeWeaver.Hook {
 
       // update placeholder with interceptor info
       var placeholder = GetPlaceholder();
-      var interceptors = placeholder.Interceptors;
-      var sb = new StringBuilder(interceptors);
+      var sb = new StringBuilder(placeholder.Interceptors);
 
       // The interceptor entry has nine colon-separated fields. The fifth is the domain id, and the
       // last is 1 for static methods and 0 otherwise.
@@ -349,8 +348,7 @@ namespace Telerik.CodeWeaver.Hook {
     }
     
     Weaver.IPlaceholder GetPlaceholder() {
-      var placeholder = Weaver.GetProfilerPlaceholder();
-      var ip = placeholder as Weaver.IPlaceholder;
+      var ip = Weaver.GetProfilerPlaceholder() as Weaver.IPlaceholder;
       if (ip == null) {
         throw new WeaverException("cannot initialize IPlaceholder interface");
       }
@@ -404,8 +402,7 @@ namespace Telerik.CodeWeaver.Hook {
         sb.Append(bindingMapping);
       }
 
-      var value = sb.ToString();
-      placeholder.Mappings = value;
+      placeholder.Mappings = sb.ToString();
     }
 
     bool CheckForExistingBinding(string bindingKey, InjectionType injectionType) {

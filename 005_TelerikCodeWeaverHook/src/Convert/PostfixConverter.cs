@@ -61,8 +61,7 @@ namespace Telerik.CodeWeaver.Hook.Convert
 		/// </summary>
 		private string GetTypeName(Type type)
 		{
-			var name = string.Format("{0}^{1}{2}^{3}^{4}", GetAssemblyName(type), GetNamespace(type), GetTypeNameHelper(type), type.IsValueType ? "1" : "0", type.IsGenericType? type.GetGenericArguments().Length :0);
-			return name;
+			return string.Format("{0}^{1}{2}^{3}^{4}", GetAssemblyName(type), GetNamespace(type), GetTypeNameHelper(type), type.IsValueType ? "1" : "0", type.IsGenericType? type.GetGenericArguments().Length :0);
 		}
 
 		private string GetTypeNameHelper(Type type)
@@ -136,8 +135,7 @@ namespace Telerik.CodeWeaver.Hook.Convert
 			// Pushed constructor tokens are emitted last, after all of their operands.
 			while (nonterms.Count > 0)
 			{
-				var non = nonterms.Pop();
-				postfix.Add(non);
+				postfix.Add(nonterms.Pop());
 			}
 		}
 	}
