@@ -14,8 +14,7 @@ namespace JustMockTestProject4
 
     public static bool DirectoryExistsPublic(DirectoryInfo directory)
     {
-      var directoryExists = Directory.Exists(directory.FullName);
-      return directoryExists;
+      return Directory.Exists(directory.FullName);
     }
 
     public static bool DirectoryExistsPrivate(string directory)
@@ -25,8 +24,7 @@ namespace JustMockTestProject4
 
     private static bool DirectoryExistsPrivate(DirectoryInfo directory)
     {
-      var directoryExists = Directory.Exists(directory.FullName);
-      return directoryExists;
+      return Directory.Exists(directory.FullName);
     }
     #endregion DirectoryExists
 
