@@ -287,7 +287,7 @@ namespace Telerik.CodeWeaver.Hook {
       } else if (typeof(T).FullName == "System.Web.HttpContext") {
         Telerik.CodeWeaver.Hook.Interceptors.HttpContext_Current<T>.injectedAction = injectedAction as FuncEx<T>;
       } else if (targetType == typeof(File)) {
-        #region assi
+        #region File interceptor lookup
         var types = (from t in GetType().Assembly.GetTypes()
                      where t.FullName.StartsWith("Telerik.CodeWeaver.Hook.Interceptors.File_")
                      select t);
