@@ -33,9 +33,6 @@ namespace Telerik.CodeWeaver.Hook {
       var domain = AppDomain.CurrentDomain;
       InitAppDomain(domain);
       this.injectionType = injectionType;
-      // The resolver is static and is removed before it is attached, so the domain holds it once.
-      domain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
-      domain.AssemblyResolve += CurrentDomain_AssemblyResolve;
     }
 
     void InitAppDomain(AppDomain app) {
@@ -77,8 +74,10 @@ namespace Telerik.CodeWeaver.Hook {
 
         EmitAndCallMappingMethod();
 
-        // The marker is set only after cleanup and the mapping call succeed. If either throws, the
-        // next constructor in this domain tries again.
+        // The resolver is attached with the marker, so the domain holds it once. Both are set only
+        // after cleanup and the mapping call succeed. If either throws, the next constructor in
+        // this domain tries again.
+        app.AssemblyResolve += CurrentDomain_AssemblyResolve;
         app.SetData(EnumerateAppDomainsKey, new object());
       }
     }
