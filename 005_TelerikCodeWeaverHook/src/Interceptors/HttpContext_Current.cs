@@ -61,10 +61,7 @@ namespace Telerik.CodeWeaver.Hook.Interceptors
 			Assembly systemWeb = AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetName().Name == "System.Web").FirstOrDefault()
 				?? Assembly.Load("System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
 
-			if (systemWeb != null)
-			{
-				context = systemWeb.GetType("System.Web.HttpContext");
-			}
+			context = systemWeb.GetType("System.Web.HttpContext");
 		}
 
 		/// <summary>
