@@ -23,8 +23,7 @@ namespace Telerik.CodeWeaver.Hook.Tests
 
 		internal static string[] MappingLines(MethodBase method)
 		{
-			var prefix = string.Format("{0}:{1}:{2}:", method.Module.ModuleVersionId.ToString("B").ToUpper(),
-				method.MetadataToken, AppDomain.CurrentDomain.Id);
+			var prefix = new Hook.BindingKey(method.Module.ModuleVersionId, method.MetadataToken, AppDomain.CurrentDomain.Id).ToShortString() + ":";
 			return (Placeholder.Mappings ?? "").Split('|').Where(line => line.StartsWith(prefix)).ToArray();
 		}
 
